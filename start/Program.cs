@@ -56,18 +56,15 @@ public class Program
             List<string> keys = new List<string>(words);
             float horizontal = (keys.Contains("right") ? 1.0f : 0.0f) - (keys.Contains("left") ? 1.0f : 0.0f);
             float vertical = (keys.Contains("up") ? 1.0f : 0.0f) - (keys.Contains("down") ? 1.0f : 0.0f);
+            string[] names = { "space", "shift", "escape" };
+            KeyCode[] codes = { KeyCode.Space, KeyCode.LeftShift, KeyCode.Escape };
             List<KeyCode> held = new List<KeyCode>();
-            if (keys.Contains("space"))
+            for (int i = 0; i < names.Length; ++i)
             {
-                held.Add(KeyCode.Space);
-            }
-            if (keys.Contains("shift"))
-            {
-                held.Add(KeyCode.LeftShift);
-            }
-            if (keys.Contains("escape"))
-            {
-                held.Add(KeyCode.Escape);
+                if (keys.Contains(names[i]))
+                {
+                    held.Add(codes[i]);
+                }
             }
             Input.Hold(horizontal, vertical, held.ToArray());
             for (int frame = 0; frame < Math.Round(seconds / Time.deltaTime) && !Engine.m_quit; ++frame)

@@ -94,6 +94,11 @@ namespace UnityEngine
             return tag == a_tag;
         }
 
+        internal List<MonoBehaviour> Scripts()
+        {
+            return m_components.FindAll(a_part => a_part is MonoBehaviour).ConvertAll(a_part => (MonoBehaviour)a_part);
+        }
+
         public static GameObject Find(string a_name)
         {
             return Engine.m_objects.Find(a_object => a_object.activeInHierarchy && a_object.name == a_name);
@@ -251,13 +256,7 @@ namespace UnityEngine
             List<MonoBehaviour> scripts = new List<MonoBehaviour>();
             foreach (GameObject found in m_objects.ToArray())
             {
-                foreach (Component part in found.m_components)
-                {
-                    if (part is MonoBehaviour && Live((MonoBehaviour)part))
-                    {
-                        scripts.Add((MonoBehaviour)part);
-                    }
-                }
+                scripts.AddRange(found.Scripts().FindAll(Live));
             }
             return scripts;
         }

@@ -203,7 +203,7 @@ namespace UnityEngine
 
         private static void Tell(GameObject a_object, string a_message, Collider2D a_other)
         {
-            foreach (MonoBehaviour script in a_object.m_components.FindAll(a_part => a_part is MonoBehaviour))
+            foreach (MonoBehaviour script in a_object.Scripts())
             {
                 Engine.Send(script, a_message, a_other);
             }
