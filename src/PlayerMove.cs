@@ -11,6 +11,8 @@ public class PlayerMove : MonoBehaviour {
 
     private float m_horizontalSpeedModifier = 500.0f;
     private float m_verticalSpeedModifier = 300.0f;
+    // The modifiers were tuned at 60 fps, so they are scaled by that frame time at any frame rate.
+    private float m_tunedFrameTime = 1.0f / 60.0f;
     
     private bool m_facingRight = true;
 
@@ -104,15 +106,15 @@ public class PlayerMove : MonoBehaviour {
 
         if (Input.GetKey(KeyCode.LeftShift))
         {
-            // Holding Shift adds 300 to the 500 multiplier: at full input and 60 fps that is
-            // 800/60, about 13.3 units per second instead of about 8.3.
-            speed = new Vector2(horizontalAxisInput * (m_horizontalSpeedModifier + 300.0f) * Time.deltaTime, rigidbody2D.velocity.y);
+            // Holding Shift adds 300 to the 500 multiplier: at full input that is 800/60, about
+            // 13.3 units per second instead of about 8.3.
+            speed = new Vector2(horizontalAxisInput * (m_horizontalSpeedModifier + 300.0f) * m_tunedFrameTime, rigidbody2D.velocity.y);
         }
         else
         {
-            // Horizontal speed is set directly each frame, scaled by frame time, while vertical
-            // speed keeps whatever gravity gives.
-            speed = new Vector2(horizontalAxisInput * m_horizontalSpeedModifier * Time.deltaTime, rigidbody2D.velocity.y);
+            // Horizontal speed is set directly each frame, scaled by the tuned frame time, while
+            // vertical speed keeps whatever gravity gives.
+            speed = new Vector2(horizontalAxisInput * m_horizontalSpeedModifier * m_tunedFrameTime, rigidbody2D.velocity.y);
         }
 
         if (speed.x != 0.0f && !m_footstepSound.isPlaying)
@@ -156,8 +158,8 @@ public class PlayerMove : MonoBehaviour {
         {
             // On a ladder both axes come from input with gravity off, so letting go of the keys
             // holds the player still.
-            speed = new Vector2(horizontalAxisInput * m_horizontalSpeedModifier * Time.deltaTime,
-                                verticalAxisInput * m_verticalSpeedModifier * Time.deltaTime);
+            speed = new Vector2(horizontalAxisInput * m_horizontalSpeedModifier * m_tunedFrameTime,
+                                verticalAxisInput * m_verticalSpeedModifier * m_tunedFrameTime);
             rigidbody2D.gravityScale = 0.0f;
 
             if (speed.y != 0.0f && !m_ladderSound.isPlaying)

@@ -8,8 +8,10 @@ using Xunit;
 /// </summary>
 public class GameTests
 {
-    static GameObject Play()
+    // Starts the game with frames of the given length, 1/60 s unless told.
+    static GameObject Play(float a_frameTime = 1.0f / 60.0f)
     {
+        Time.deltaTime = a_frameTime;
         Program.Begin();
         Program.Command("click Play");
         return GameObject.Find("Player");
@@ -49,6 +51,10 @@ public class GameTests
         Assert.True(player.transform.localScale.x < 0.0f);
         Program.Command("0.1");
         Assert.False(player.transform.GetChild(6).GetComponent<AudioSource>().isPlaying);
+        // At 30 fps the walk covers the same ground.
+        player = Play(1.0f / 30.0f);
+        Program.Command("0.5 right");
+        Assert.Equal(walked, player.transform.position.x, 3);
     }
 
     [Fact]
@@ -68,12 +74,18 @@ public class GameTests
         GameObject player = Play();
         Program.Command("0.96 right");
         Program.Command("1 up");
-        Assert.True(player.transform.position.y > 5.0f);
+        float climbed = player.transform.position.y;
+        Assert.True(climbed > 5.0f);
         Assert.Equal(0.0f, player.rigidbody2D.gravityScale);
         Program.Command("1 down");
         Program.Command("0.48 right");
         Program.Command("1 up");
         Assert.Equal(0.5f, player.transform.position.y, 3);
+        // At 30 fps the climb goes as high.
+        player = Play(1.0f / 30.0f);
+        Program.Command("0.96 right");
+        Program.Command("1 up");
+        Assert.Equal(climbed, player.transform.position.y, 3);
     }
 
     [Fact]

@@ -191,7 +191,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The engine's loop: loads a level from the builders it is given, then runs frames of 1/60 s.
+    /// The engine's loop: loads a level from the builders it is given, then runs frames of Time.deltaTime.
     /// </summary>
     public static class Engine
     {

@@ -6,14 +6,11 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// Frame time: every frame lasts a fixed 1/60 s.
+    /// Frame time: every frame lasts 1/60 s unless the program sets another length.
     /// </summary>
     public static class Time
     {
-        public static float deltaTime
-        {
-            get { return 1.0f / 60.0f; }
-        }
+        public static float deltaTime = 1.0f / 60.0f;
     }
 
     /// <summary>
