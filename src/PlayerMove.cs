@@ -150,7 +150,7 @@ public class PlayerMove : MonoBehaviour {
         {
             m_jump = false;
             // A jump replaces vertical speed with a fixed 10 instead of adding to it.
-            speed = new Vector3(speed.x, 10.0f);
+            speed = new Vector2(speed.x, 10.0f);
         }
 
         // Creating code for elements on the map.
