@@ -37,7 +37,7 @@ public class Banter : MonoBehaviour {
         m_animator = GetComponent<Animator>();
         m_renderer = GetComponent<SpriteRenderer>();
 
-        for (int i = 0; i < 12; ++i )
+        for (int i = 0; i < m_sounds.Length; ++i )
         {
             m_sounds[i] = transform.GetChild(i).GetComponent<AudioSource>();
         }
@@ -116,7 +116,7 @@ public class Banter : MonoBehaviour {
     {
         // Range with int arguments excludes the upper bound, so this picks 0 to 11, matching the
         // twelve sounds.
-        m_chooseSound = Random.Range(0, 12);
+        m_chooseSound = Random.Range(0, m_sounds.Length);
 
         if (a_object.CompareTag("DeadEnd"))
         {
