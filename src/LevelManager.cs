@@ -70,9 +70,9 @@ public class LevelManager : MonoBehaviour {
         m_timeLeftUI.text = "Time left:\n" + m_levelTimer.ToString("f0");
 	}
 
-    public void ContinueTimer(bool a_bool)
+    public void ContinueTimer(bool a_continueTime)
     {
-        m_continueTime = a_bool;
+        m_continueTime = a_continueTime;
     }
 
     public void Continue()

@@ -217,9 +217,9 @@ public class PlayerMove : MonoBehaviour {
          m_particles.transform.rotation = Quaternion.Euler(theRotation);
     }
 
-    public void OnLadderSet(bool a_bool)
+    public void OnLadderSet(bool a_onLadder)
     {
-        m_isOnLadder = a_bool;
+        m_isOnLadder = a_onLadder;
     }
 
     public bool GetPaused()
@@ -227,9 +227,9 @@ public class PlayerMove : MonoBehaviour {
         return m_paused;
     }
 
-    public void SetPaused(bool a_bool)
+    public void SetPaused(bool a_paused)
     {
-        m_paused = a_bool;
+        m_paused = a_paused;
     }
 
     void OnTriggerEnter2D(Collider2D a_object)
