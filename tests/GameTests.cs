@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job, played through the start's own levels and input, then the scripts' rules.
+/// One test for each thing the game does, played through the start's own levels and input.
 /// The engine keeps its state in statics, so these run one at a time, in one class.
 /// </summary>
 public class GameTests
